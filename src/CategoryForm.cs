@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Threading;
 using Microsoft.WindowsCE.Forms;
+using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
 
 namespace NorvaLia.WM6
 {
@@ -59,6 +60,7 @@ namespace NorvaLia.WM6
         {
             InitializeComponent();
             curPage = 0;
+            this.CreateHandle();
             Thread thread = new Thread(new ThreadStart(Init));
             thread.Name = "load root list";
             thread.Start();

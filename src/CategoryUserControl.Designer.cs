@@ -40,7 +40,7 @@ namespace NorvaLia.WM6
             this.pictureBoxBack.Name = "pictureBoxBack";
             this.pictureBoxBack.Size = new System.Drawing.Size(212, 40);
             this.pictureBoxBack.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pictureBoxBack.Click += new System.EventHandler(this.CategoryUserControl_Click);
+            this.pictureBoxBack.Click += new System.EventHandler(this.pictureBoxBack_Click);
             // 
             // CategoryUserControl
             // 

@@ -80,6 +80,11 @@ namespace NorvaLia.WM6
             setColor(textBackColor);
             this.Refresh();
         }
+        //a tap on the background is a tap on the row: raise the row's own Click
+        private void pictureBoxBack_Click(object sender, EventArgs e)
+        {
+            this.OnClick(e);
+        }
         //set color
         private void setColor(Color color)
         {

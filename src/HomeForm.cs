@@ -9,6 +9,7 @@ using System.Threading;
 using System.Reflection;
 using System.Diagnostics;
 using Microsoft.WindowsCE.Forms;
+using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
 using SmartDevice;
 using Newtonsoft.Json;
 
@@ -164,6 +165,7 @@ namespace NorvaLia.WM6
             // The exit menu starts disabled and is enabled once this moment, 15 s after
             // construction, has passed.
             dt0 = DateTime.Now.AddSeconds(15);          
+            this.CreateHandle();
             Thread th = new Thread(new ThreadStart(time));
             th.Name = "Get Time";
             th.Start();           
@@ -426,6 +428,7 @@ namespace NorvaLia.WM6
             this.dImage = DateTime.Now;
             this.tImage = new Thread(new ThreadStart(UpdateImage));
             tImage.Name = "Update Image";
+            this.tImage.IsBackground = true;
             this.tImage.Start();
         }
 

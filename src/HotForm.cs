@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Threading;
 using Microsoft.WindowsCE.Forms;
+using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
 using Newtonsoft.Json;
 
 namespace NorvaLia.WM6
@@ -137,6 +138,7 @@ namespace NorvaLia.WM6
             // Forward is clickable before the data arrives; its handler returns while items is
             // still null.
             menuItem_Forward.Enabled = true;
+            this.CreateHandle();
             Thread thrJson = new Thread(new ThreadStart(GetJson));
             thrJson.Name = "Get Json";
             thrJson.Start();

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
+using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
 using System.Net;
 using System.IO;
 using Newtonsoft.Json;
@@ -38,6 +39,7 @@ namespace NorvaLia.WM6
             InitializeComponent(); 
             this.type = type;
             this.AutoScroll = true;
+            this.CreateHandle();
             Thread thread = new Thread(new ThreadStart(Init));
             thread.Name = "Get Json Data";
             thread.Start();
