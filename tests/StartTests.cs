@@ -102,6 +102,7 @@ namespace NorvaLia.WM6.Tests
                     Assert.True(clock.Elapsed.TotalSeconds < 30, "no home screen");
                     Process list = Start("xwininfo", "-root -tree", display);
                     window = list.StandardOutput.ReadToEnd().Split('\n').Where(l => l.Contains("\"手机淘宝\"")).Select(l => l.Trim().Split(' ')[0]).FirstOrDefault();
+                    Thread.Sleep(100);
                 }
                 // The menu follows the pointer: it has to be over Exit before the tap.
                 Start("xdotool", "mousemove --window " + window + " 12 9", display).WaitForExit();

@@ -91,14 +91,19 @@ namespace NorvaLia.WM6.Tests
         /// <summary>A tap: the control raises Click as it does when the screen is touched.</summary>
         public void Tap(Control control)
         {
-            Run(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty }));
+            Run(() => Click(control));
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         /// <summary>Taps a control that opens a dialog, and closes the dialog; returns its type.</summary>
         public Type TapToDialog(Control control)
         {
             Type opened = null;
-            invoker.BeginInvoke(new Action(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty })));
+            invoker.BeginInvoke(new Action(() => Click(control)));
             WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal), "a dialog");
             Run(() => { Form dialog = Application.OpenForms.Cast<Form>().Last(f => f.Modal); opened = dialog.GetType(); dialog.Close(); });
             WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal), "the dialog to close");

@@ -11,7 +11,6 @@ Settings: API_APP_SECRET, the secret the gateway checks signs with (default the 
 import hashlib
 import json
 import os
-import re
 import sys
 import time
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -25,11 +24,7 @@ with open(os.path.join(HERE, "data.json"), encoding="utf-8") as f:
 
 
 def read_data(text):
-    """The program writes its data parameter as JSON by hand; keep its "key":"value" pairs."""
-    try:
-        return {k: str(v) for k, v in json.loads(text).items()}
-    except (ValueError, AttributeError):
-        return dict(re.findall(r'"(\w+)"\s*:\s*"([^"]*)"', text))
+    return {k: str(v) for k, v in json.loads(text).items()}
 
 
 def page(items, data, default_size):
