@@ -31,6 +31,7 @@ namespace NorvaLia.WM6
             this.name.Size = new System.Drawing.Size(187, 20);
             this.name.Text = "name";
             this.name.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.name.Click += new System.EventHandler(this.pictureBoxBack_Click);
             // 
             // pictureBoxBack
             // 

@@ -80,7 +80,7 @@ namespace NorvaLia.WM6
             setColor(textBackColor);
             this.Refresh();
         }
-        //a tap on the background is a tap on the row: raise the row's own Click
+        //a tap on the background or on the name is a tap on the row: raise the row's own Click
         private void pictureBoxBack_Click(object sender, EventArgs e)
         {
             this.OnClick(e);

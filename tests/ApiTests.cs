@@ -46,8 +46,8 @@ namespace NorvaLia.WM6.Tests
             List<PictureBox> boxes = ui.Run(() => Ui.All<PictureBox>(news));
             Assert.All(boxes, b => Assert.NotNull(b.Image));
             // 2007 has a full url, 2008 only "http://": its items open in the hot list.
-            Assert.Equal(typeof(LotteryForm), ui.TapToDialog(boxes[0]));
-            Assert.Equal(typeof(HotForm), ui.TapToDialog(boxes[1]));
+            Assert.IsType<LotteryForm>(ui.TapToDialog(boxes[0]));
+            Assert.IsType<HotForm>(ui.TapToDialog(boxes[1]));
             ui.Run(() => news.Close());
         }
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace NorvaLia.WM6.Tests
 {
-    /// <summary>A tap on a category row, as on the screen: on the row's background picture.</summary>
+    /// <summary>A tap on a category row, as on the screen: on the row's background picture or on its name.</summary>
     [Collection("ui")]
     public class CategoryTests
     {
@@ -21,10 +21,10 @@ namespace NorvaLia.WM6.Tests
             return ui.Run(() => Ui.All<CategoryUserControl>(category).Select(c => c.ItemName).ToArray());
         }
 
-        private void TapRow(string name, string header)
+        private void TapRow(string name, string header, bool onName = false)
         {
             CategoryUserControl row = ui.Run(() => Ui.All<CategoryUserControl>(category).First(c => c.ItemName == name));
-            ui.Tap(ui.Run(() => Ui.All<PictureBox>(row)[0]));
+            ui.Tap(ui.Run(() => onName ? (Control)Ui.All<Label>(row)[0] : Ui.All<PictureBox>(row)[0]));
             ui.WaitFor(() => Ui.All<CategoryUserControl>(category)[0].ItemName == header, header);
         }
 
@@ -57,8 +57,8 @@ namespace NorvaLia.WM6.Tests
         public void HomeGoesBackToTheRootFromTwoLevelsDown()
         {
             Open();
-            TapRow("男装", "男装");
-            TapRow("裤子", "裤子");
+            TapRow("男装", "男装", true);
+            TapRow("裤子", "裤子", true);
             Assert.Equal(new[] { "裤子", "休闲裤", "牛仔裤" }, Rows());
             ui.Run(() => category.Menu.MenuItems[1].PerformClick());
             Assert.Equal(new[] { "全部类目", "女装/女士精品", "男装", "手机" }, Rows());
@@ -72,8 +72,8 @@ namespace NorvaLia.WM6.Tests
             Open();
             TapRow("手机", "手机");
             CategoryUserControl leaf = ui.Run(() => Ui.All<CategoryUserControl>(category).First(c => c.ItemName == "老人机"));
-            Assert.Equal(typeof(LotteryForm), ui.TapToDialog(ui.Run(() => Ui.All<PictureBox>(leaf)[0])));
-            Assert.Equal(typeof(LotteryForm), ui.TapToDialog(ui.Run(() => Ui.All<PictureBox>(Ui.All<CategoryUserControl>(category)[0])[0])));
+            Assert.IsType<LotteryForm>(ui.TapToDialog(ui.Run(() => Ui.All<PictureBox>(leaf)[0])));
+            Assert.IsType<LotteryForm>(ui.TapToDialog(ui.Run(() => Ui.All<Label>(Ui.All<CategoryUserControl>(category)[0])[0])));
             ui.Run(() => category.Close());
         }
     }

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.WindowsCE.Forms;
+using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
 using SmartDevice;
 using Xunit;
 
@@ -33,6 +35,64 @@ namespace NorvaLia.WM6.Tests
                 Assert.All(buttons, b => Assert.NotNull(b.Pic.Image));
                 Assert.Equal(new[] { "首页", "物流", "收藏" }, Ui.All<TabPage>(home).Select(p => p.Text));
             });
+        }
+
+        [Fact]
+        public void SearchAsksForTextWhenTheBoxIsEmptyAndOpensTheWebViewWithText()
+        {
+            HomeForm home = ui.Home();
+            TextBox box = Ui.Field<TextBox>(home, "textBox_searchFor");
+            PictureBox search = Ui.Field<ButtonUserControl>(home, "BUC_search").Pic;
+            Form message = ui.TapToDialog(search);
+            Assert.IsNotType<LotteryForm>(message);
+            Assert.Equal("请在输入框输入搜索文字.", Ui.Field<string>(message, "msgbox_text"));
+            ui.Run(() => box.Text = "耳机");
+            try
+            {
+                Assert.IsType<LotteryForm>(ui.TapToDialog(search));
+            }
+            finally
+            {
+                ui.Run(() => box.Text = "");
+            }
+        }
+
+        [Fact]
+        public void TheFourShortcutPagesOpenTheWebView()
+        {
+            HomeForm home = ui.Home();
+            foreach (string button in new[] { "BUC_charge", "BUC_lottery", "BUC_ju", "BUC_shop" })
+            {
+                Assert.IsType<LotteryForm>(ui.TapToDialog(Ui.Field<ButtonUserControl>(home, button).Pic));
+            }
+        }
+
+        [Fact]
+        public void HelpAndAboutShowsTheVersion()
+        {
+            HomeForm home = ui.Home();
+            Form help = ui.OpenDialog(() => Ui.Field<MenuItem>(home, "menuItemHelpAbout").PerformClick());
+            Assert.IsType<HelpAboutForm>(help);
+            Assert.Contains("Version 1.1.1.2(Build 2011.8.2)", ui.Run(() => Ui.Field<TextBox>(help, "textBox1").Text));
+        }
+
+        [Fact]
+        public void TheSoftKeyboardFollowsTheSearchBoxAndAResizeTurnsTheScreenUpright()
+        {
+            HomeForm home = ui.Home();
+            InputPanel panel = Ui.Field<InputPanel>(home, "inputPanel1");
+            bool searchFocused = false;
+            ui.Run(() => Ui.Field<ButtonUserControl>(home, "BUC_search").GotFocus += (s, e) => searchFocused = true);
+            ui.Run(() => Ui.Field<TextBox>(home, "textBox_searchFor").Focus());
+            ui.WaitFor(() => panel.Enabled, "the keyboard");
+            // Under Mono the focus goes on from the search button to the control that took it.
+            ui.Run(() => Ui.Field<TabControl>(home, "tabControl1").Focus());
+            ui.WaitFor(() => !panel.Enabled && searchFocused, "the keyboard to close and the search button's focus");
+
+            SystemSettings.ScreenOrientation = ScreenOrientation.Angle90;
+            ui.Run(() => home.Height++);
+            Assert.Equal(ScreenOrientation.Angle0, SystemSettings.ScreenOrientation);
+            ui.Run(() => home.Height--);
         }
 
         [Fact]
@@ -78,6 +138,7 @@ namespace NorvaLia.WM6.Tests
         [Fact]
         public void ExitEndsTheProgramWithCodeZeroWhileTheBannerRotates()
         {
+            string title = ui.Run(() => ui.Home().Text);
             Process screen = Start("Xvfb", "-displayfd 1 -screen 0 320x320x24", null);
             string display = ":" + screen.StandardOutput.ReadLine();
             int served = BannersServed();
@@ -101,7 +162,7 @@ namespace NorvaLia.WM6.Tests
                 {
                     Assert.True(clock.Elapsed.TotalSeconds < 30, "no home screen");
                     Process list = Start("xwininfo", "-root -tree", display);
-                    window = list.StandardOutput.ReadToEnd().Split('\n').Where(l => l.Contains("\"手机淘宝\"")).Select(l => l.Trim().Split(' ')[0]).FirstOrDefault();
+                    window = list.StandardOutput.ReadToEnd().Split('\n').Where(l => l.Contains("\"" + title + "\"")).Select(l => l.Trim().Split(' ')[0]).FirstOrDefault();
                     Thread.Sleep(100);
                 }
                 // The menu follows the pointer: it has to be over Exit before the tap.

@@ -99,13 +99,19 @@ namespace NorvaLia.WM6.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
         }
 
-        /// <summary>Taps a control that opens a dialog, and closes the dialog; returns its type.</summary>
-        public Type TapToDialog(Control control)
+        /// <summary>Taps a control that opens a dialog, and closes the dialog; returns the dialog.</summary>
+        public Form TapToDialog(Control control)
         {
-            Type opened = null;
-            invoker.BeginInvoke(new Action(() => Click(control)));
+            return OpenDialog(() => Click(control));
+        }
+
+        /// <summary>Runs open on the UI thread, where it opens a dialog, and closes the dialog; returns the dialog.</summary>
+        public Form OpenDialog(Action open)
+        {
+            Form opened = null;
+            invoker.BeginInvoke(open);
             WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal), "a dialog");
-            Run(() => { Form dialog = Application.OpenForms.Cast<Form>().Last(f => f.Modal); opened = dialog.GetType(); dialog.Close(); });
+            Run(() => { opened = Application.OpenForms.Cast<Form>().Last(f => f.Modal); opened.Close(); });
             WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal), "the dialog to close");
             return opened;
         }
