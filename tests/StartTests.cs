@@ -138,7 +138,6 @@ namespace NorvaLia.WM6.Tests
         [Fact]
         public void ExitEndsTheProgramWithCodeZeroWhileTheBannerRotates()
         {
-            string title = ui.Run(() => ui.Home().Text);
             Process screen = Start("Xvfb", "-displayfd 1 -screen 0 320x320x24", null);
             string display = ":" + screen.StandardOutput.ReadLine();
             int served = BannersServed();
@@ -155,6 +154,7 @@ namespace NorvaLia.WM6.Tests
                     Assert.True(clock.Elapsed.TotalSeconds < 20 && !program.HasExited, "the banners were not loaded");
                     Thread.Sleep(100);
                 }
+                string title = ui.Run(() => ui.Home().Text);
                 // Exit is enabled 15 s after the start.
                 Thread.Sleep(Math.Max(0, 16000 - (int)clock.ElapsedMilliseconds));
                 string window = null;
@@ -171,7 +171,8 @@ namespace NorvaLia.WM6.Tests
                 Start("xdotool", "click 1", display).WaitForExit();
                 Assert.True(program.WaitForExit(5000), "the program is still running");
                 Assert.Equal(0, program.ExitCode);
-                Assert.Equal("", program.StandardError.ReadToEnd());
+                // Mono's X11 layer prints this line at random at the start of any form, a bare Form too.
+                Assert.Equal("", program.StandardError.ReadToEnd().Replace("Could not set X locale modifiers\n", ""));
             }
             finally
             {
