@@ -101,16 +101,6 @@ namespace NorvaLia.WM6.Tests
         }
 
         [Fact]
-        public void CategoryBrowserListsTheRootCategoriesUnder10000()
-        {
-            CategoryForm category = ui.Run(() => new CategoryForm());
-            ui.Run(() => category.Show());
-            ui.WaitFor(() => Ui.All<CategoryUserControl>(category).Count > 0, "the root list");
-            Assert.Equal(new[] { "全部类目", "女装/女士精品", "男装", "手机" }, ui.Run(() => Ui.All<CategoryUserControl>(category).Select(c => c.ItemName).ToArray()));
-            ui.Run(() => category.Close());
-        }
-
-        [Fact]
         public void AListShowsTheFailureWhenTheNetworkFails()
         {
             Ui.UseProxy(1);

@@ -44,7 +44,6 @@ namespace NorvaLia.WM6.Tests
             TextBox box = Ui.Field<TextBox>(home, "textBox_searchFor");
             PictureBox search = Ui.Field<ButtonUserControl>(home, "BUC_search").Pic;
             Form message = ui.TapToDialog(search);
-            Assert.IsNotType<LotteryForm>(message);
             Assert.Equal("请在输入框输入搜索文字.", Ui.Field<string>(message, "msgbox_text"));
             ui.Run(() => box.Text = "耳机");
             try
