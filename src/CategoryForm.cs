@@ -28,7 +28,7 @@ namespace NorvaLia.WM6
         private int index;//点击项
         /// <summary>
         /// This is set before a drill-down fetch, so UpdateList advances curPage only then and not
-        /// on the root load.
+        /// on the root load. Until that fetch is shown, taps, Up and Home are ignored.
         /// </summary>
         private bool addPage;//true:点二级目录 false:回退
         private string parent_cid;
@@ -70,7 +70,9 @@ namespace NorvaLia.WM6
         {//读入 根目录列表
             // -1 means no clicked item: cur stays null, and parent "0" asks for the root list.
             getCategury(-1, "0");
-            this.Invoke(new MethodInvoke(UpdateList));
+            // A closed form has lost its handle, and nothing is left to show the list on.
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoke(UpdateList));
         }
         #endregion
         #region 界面
@@ -130,7 +132,7 @@ namespace NorvaLia.WM6
         {
             Cursor.Current = Cursors.WaitCursor;
             CategoryUserControl temp = sender as CategoryUserControl;
-            if (temp != null)
+            if (temp != null && !addPage)
             {
                 if (temp.Index.Equals("-1"))
                 {
@@ -171,7 +173,8 @@ namespace NorvaLia.WM6
             // curPage still points at the clicked page here, because it advances only in
             // UpdateList after the fetch.
             getCategury(index, c_item_cat[curPage][index].cid.ToString());
-            this.Invoke(new MethodInvoke(UpdateList));
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoke(UpdateList));
         }
         #endregion
         #region Category
@@ -211,7 +214,7 @@ namespace NorvaLia.WM6
         {
             // Only the page index moves back. Caches of deeper pages stay until a later drill-down
             // overwrites them.
-            if (curPage > 0)
+            if (curPage > 0 && !addPage)
             {
                 curPage--;
                 if (curPage == 0)
@@ -226,7 +229,7 @@ namespace NorvaLia.WM6
         //root page
         private void menuItemHome_Click(object sender, EventArgs e)
         {
-            if (curPage != 0)
+            if (curPage != 0 && !addPage)
             {
                 curPage = 0;
                 menuItemUp.Enabled = false;
@@ -249,6 +252,7 @@ namespace NorvaLia.WM6
             // curPage changes.
             if (strJson.Substring(0, 5).Equals("error"))
             {
+                addPage = false;
                 JsonClass.showException(this, strJson.Substring(5).Trim());
                 Cursor.Current = Cursors.Default;
                 return;

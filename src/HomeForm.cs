@@ -168,8 +168,10 @@ namespace NorvaLia.WM6
             this.CreateHandle();
             Thread th = new Thread(new ThreadStart(time));
             th.Name = "Get Time";
+            th.IsBackground = true;
             th.Start();           
             Thread th2 = new Thread(new ThreadStart(InitShow));
+            th2.IsBackground = true;
             th2.Start();            
         }
 
@@ -360,7 +362,7 @@ namespace NorvaLia.WM6
             // still goes ahead.
             try
             {
-                request.GetResponse();
+                request.GetResponse().Close();
             }
             catch (System.Exception)
             {
@@ -370,29 +372,34 @@ namespace NorvaLia.WM6
             this.data = "{\"ttid\":\"YOUR_TTID\",\"startIndex\":\"0\",\"PlateCode\":\"kjava\",\"pageSize\":\"" + pageSize + "\",\"areaCodes\":\"[\\\"kjava_activity_area\\\"]\",\"type\":\"" + type.ToString() + "\"}";
             this.uri = "http://api.m.norvalia.com/rest/api2.do?api=com.norvalia.client.api.market.getAdsMainPage&data=" + this.data;
             this.json = JsonClass.readJsonForNews(this.uri);
-            // UpdateList touches the form, so it must run on the UI thread.
-            this.Invoke(new MethodInvoker(UpdateList));
+            // UpdateList touches the form, so it must run on the UI thread, unless the form has
+            // been closed meanwhile and its handle is gone.
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoker(UpdateList));
         }
 
         /// <summary>
-        /// A response that starts with "error", or whose ret[0] lacks "SUCCESS", stops here. In
-        /// that case no images load and no rotation thread starts.
+        /// A response that starts with "error", whose ret[0] lacks "SUCCESS", or whose list is
+        /// empty stops here. In that case no images load and no rotation thread starts.
         /// </summary>
         private void UpdateList()
         {
             if (this.json.Substring(0, 5).Equals("error"))
             {
+                Cursor.Current = Cursors.Default;
                 return;
             }
             NewsForm.Returned item = JsonConvert.DeserializeObject<NewsForm.Returned>(this.json);
-            if (item.ret[0].IndexOf("SUCCESS") == -1)
+            if (item.ret[0].IndexOf("SUCCESS") == -1 || item.data.items.kjava_activity_area.Length == 0)
             {
+                Cursor.Current = Cursors.Default;
                 return;
             }
             this.items = item.data.items.kjava_activity_area;
             // Pictures download off the UI thread so the form stays responsive while they load.
             Thread th = new Thread(new ThreadStart(LoadImage));
             th.Name = "Load Image";
+            th.IsBackground = true;
             th.Start();
         }
 
@@ -403,16 +410,19 @@ namespace NorvaLia.WM6
             this.image = new Image[this.items.Length];
             for (int i = 0; i < this.items.Length; i++)
             {
+                Stream st = null;
                 try
                 {
                     HttpWebRequest request = WebRequest.Create(this.items[i].picUrl) as HttpWebRequest;
-                    Stream st = request.GetResponse().GetResponseStream();
+                    st = request.GetResponse().GetResponseStream();
                     this.image[i] = new Bitmap(st);
                     st.Close();
                 }
                 catch (System.Exception)
                 {
                     // A failed picture is skipped so the remaining ones still load.
+                    if (st != null)
+                        st.Close();
                     continue;
                 }
                 // Only item 0 is shown at once, and only if its download succeeded. If it failed,
@@ -420,7 +430,8 @@ namespace NorvaLia.WM6
                 if (i == 0)
                 {
                     this.curItemsIndex = i;
-                    this.Invoke(new MethodInvoker(InitImage));
+                    if (this.IsHandleCreated)
+                        this.Invoke(new MethodInvoker(InitImage));
                 }
             }
             // The rotation clock starts after every download has finished, so the first change
@@ -434,7 +445,8 @@ namespace NorvaLia.WM6
 
         private void UpdateImage()
         {
-            while (true)
+            // The rotation ends with the form, whose handle is gone once it is closed.
+            while (this.IsHandleCreated)
             {
                 // Advances only when ten seconds have passed since the last change and the form is
                 // active. Because of the 5 s polling, the gap between banners is 10 to 15 seconds.
@@ -488,7 +500,8 @@ namespace NorvaLia.WM6
             {
                 if (DateTime.Now.CompareTo(dt0) > 0)
                 {
-                    this.Invoke(new MethodInvoke(ExitIsEnable));
+                    if (this.IsHandleCreated)
+                        this.Invoke(new MethodInvoke(ExitIsEnable));
                     return; 
                 }                
                 Thread.Sleep(1000);
@@ -563,8 +576,8 @@ namespace NorvaLia.WM6
         {
             if (this.textBox_searchFor.Text != "")
             {
-                byte[] b1 = System.Text.Encoding.UTF8.GetBytes(this.textBox_searchFor.Text);
-                string str = System.Text.Encoding.Default.GetString(b1, 0, b1.Length);
+                // The text goes into the query as UTF-8, percent-encoded.
+                string str = Uri.EscapeDataString(this.textBox_searchFor.Text);
                 Cursor.Current = Cursors.WaitCursor;
                 new LotteryForm("http://s.m.norvalia.com/search.htm?q=" + str).ShowDialog();  
             }

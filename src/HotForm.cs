@@ -152,8 +152,9 @@ namespace NorvaLia.WM6
         {
             json = JsonClass.readJsonForNews(url);
             // Control work must run on the UI thread, so the parsed result is handed over with
-            // Invoke.
-            this.Invoke(new MethodInvoke(ReadJson));
+            // Invoke, unless the form has been closed and its handle is gone.
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoke(ReadJson));
         }
 
         private void ReadJson()
@@ -176,7 +177,7 @@ namespace NorvaLia.WM6
             }
             else
             {
-                JsonClass.showException(this, json.Substring(5).Trim());
+                JsonClass.showException(this, retData.ret[0]);
                 return;
             }
         }
@@ -186,18 +187,19 @@ namespace NorvaLia.WM6
         /// </summary>
         private void Init()
         {
-            // A new array on each run holds only the current page's pictures, indexed 0 to 3
-            // within the page.
-            picImage = new Image[4];
+            // Each run keeps the page it was started for and a new array of only that page's
+            // pictures, indexed 0 to 3 within the page, so a page turned meanwhile can't mix in.
+            int page = i_Page;
+            Image[] picImage = new Image[4];
             for (int i = 0; i < 4; i++)
             {
                 System.IO.Stream image = null;
                 try
                 {
-                    // The item index is i + i_Page * 4. On a short last page the index runs past
+                    // The item index is i + page * 4. On a short last page the index runs past
                     // the array; the exception is caught and that slot stays null, and UpdateShow
                     // reads only the first length slots.
-                    HttpWebRequest webReq = (System.Net.WebRequest.Create(items[i + i_Page * 4].data.imgUrl) as HttpWebRequest);
+                    HttpWebRequest webReq = (System.Net.WebRequest.Create(items[i + page * 4].data.imgUrl) as HttpWebRequest);
                     image = webReq.GetResponse().GetResponseStream();
                     picImage[i] = new System.Drawing.Bitmap(image);
                     image.Close();
@@ -212,8 +214,17 @@ namespace NorvaLia.WM6
                         image.Close();
                 }
             }
-            // Back on the UI thread before the page control is built.
-            this.Invoke(new MethodInvoke(UpdateShow));
+            // Back on the UI thread before the page control is built; the pictures of a page that
+            // is no longer asked for, or of a closed form, are dropped.
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoke(delegate
+                {
+                    if (page == i_Page)
+                    {
+                        this.picImage = picImage;
+                        UpdateShow();
+                    }
+                }));
         }
 
         /// <summary>

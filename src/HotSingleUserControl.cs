@@ -83,7 +83,10 @@ namespace NorvaLia.WM6
             // mId is inserted unescaped between the "i" prefix and ".htm".
             string url = "http://a.m.norvalia.com/i" +  mId+".htm";
             Cursor.Current = Cursors.WaitCursor;
-           new LotteryForm ( url).ShowDialog();
+           using (LotteryForm lottery = new LotteryForm(url))
+           {
+               lottery.ShowDialog();
+           }
         }
     }
 }

@@ -55,7 +55,9 @@ namespace NorvaLia.WM6
             // The result is either the JSON reply or text that begins with "error" followed by a
             // message.
             json=JsonClass.readJsonForNews(uri);
-            this.Invoke(new MethodInvoker(UpdateList));
+            // A closed form has lost its handle, and nothing is left to show the list on.
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoker(UpdateList));
         }
         //page update 
         private void UpdateList()
@@ -70,7 +72,7 @@ namespace NorvaLia.WM6
             // Success means "SUCCESS" appears anywhere in the first ret entry.
             if (ret.ret[0].IndexOf("SUCCESS") == -1)
             {
-                JsonClass.showException(this, json.Substring(5).Trim());
+                JsonClass.showException(this, ret.ret[0]);
                 return;
             }
             this.items = ret.data.items.kjava_activity_area;
@@ -86,18 +88,21 @@ namespace NorvaLia.WM6
             image = new Image[items.Length];
             for (int i = 0; i < items.Length; i++)
             {
+                Stream myStream = null;
                 try
                 {
-                    Stream myStream = (WebRequest.Create(items[i].picUrl) as HttpWebRequest).GetResponse().GetResponseStream();
+                    myStream = (WebRequest.Create(items[i].picUrl) as HttpWebRequest).GetResponse().GetResponseStream();
                     image[i] = new Bitmap(myStream);
                     myStream.Close();
                 }
                 catch (Exception)
                 {
-
+                    if (myStream != null)
+                        myStream.Close();
                 }
             }
-            this.Invoke(new MethodInvoker(UpdateImage));
+            if (this.IsHandleCreated)
+                this.Invoke(new MethodInvoker(UpdateImage));
         }
         private void UpdateImage()
         {
@@ -135,7 +140,10 @@ namespace NorvaLia.WM6
                 string url = items[int.Parse(temp.Name)].url;
                 if (url.IndexOf("//") + 4 < url.Length)
                 {
-                    new LotteryForm(url).ShowDialog();
+                    using (LotteryForm lottery = new LotteryForm(url))
+                    {
+                        lottery.ShowDialog();
+                    }
                 }
                 else
                 {

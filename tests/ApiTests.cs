@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -79,6 +81,39 @@ namespace NorvaLia.WM6.Tests
             Assert.False(back.Enabled);
             Assert.True(forward.Enabled);
             ui.Run(() => hot.Close());
+        }
+
+        [Fact]
+        public void APageTurnedBackToWhileTheNextOneLoadsKeepsItsOwnPictures()
+        {
+            using (var proxy = new Proxy(ui.Port, "item5.png"))
+            {
+                Ui.UseProxy(proxy.Port);
+                try
+                {
+                    HotForm hot = ui.Run(() => new HotForm("97"));
+                    ui.Run(() => hot.Show());
+                    MenuItem back = hot.Menu.MenuItems[0], forward = hot.Menu.MenuItems[1];
+                    Func<Color> firstPicture = () => ui.Run(() => ((Bitmap)Ui.All<HotSingleUserControl>(hot)[0].pictureBox_pic.Image).GetPixel(50, 50));
+                    ui.WaitFor(() => Ui.All<HotSingleUserControl>(hot).Count == 4, "the first page");
+                    Color own = firstPicture();
+                    ui.Run(() => forward.PerformClick());
+                    // The second page's first picture (item5) comes only after Back.
+                    ui.WaitFor(() => proxy.Count("item5.png") == 1, "the second page's pictures");
+                    ui.Run(() => back.PerformClick());
+                    ui.WaitFor(() => proxy.Count("item4.png", true) == 2, "the first page again");
+                    proxy.Release();
+                    ui.WaitFor(() => proxy.Count(".png", true) == 12, "every picture");
+                    Thread.Sleep(500);
+                    Assert.Equal("蓝牙耳机", ui.Run(() => Ui.All<HotSingleUserControl>(hot)[0].label_name.Text));
+                    Assert.Equal(own, firstPicture());
+                    ui.Run(() => hot.Close());
+                }
+                finally
+                {
+                    Ui.UseProxy(ui.Port);
+                }
+            }
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -50,6 +51,35 @@ namespace NorvaLia.WM6.Tests
             Assert.Equal(new[] { "全部类目", "女装/女士精品", "男装", "手机" }, Rows());
             Assert.False(up.Enabled);
             Assert.False(home.Enabled);
+            ui.Run(() => category.Close());
+        }
+
+        [Fact]
+        public void TapsUpAndHomeWaitForTheLevelThatIsLoading()
+        {
+            Open();
+            MenuItem up = category.Menu.MenuItems[0], home = category.Menu.MenuItems[1];
+            Action<string> tap = name => ui.Tap(Ui.All<PictureBox>(Ui.All<CategoryUserControl>(category).First(c => c.ItemName == name))[0]);
+            // Each in one turn of the UI thread, so that 男装, then 裤子, is still loading when the others come.
+            ui.Run(() =>
+            {
+                tap("男装");
+                tap("手机");
+            });
+            ui.WaitFor(() => Ui.All<CategoryUserControl>(category)[0].ItemName == "男装", "男装");
+            Assert.Equal(new[] { "男装", "裤子", "衬衫" }, Rows());
+            ui.Run(() =>
+            {
+                tap("裤子");
+                up.PerformClick();
+                home.PerformClick();
+            });
+            ui.WaitFor(() => Ui.All<CategoryUserControl>(category)[0].ItemName == "裤子", "裤子");
+            Assert.Equal(new[] { "裤子", "休闲裤", "牛仔裤" }, Rows());
+            ui.Run(() => up.PerformClick());
+            Assert.Equal(new[] { "男装", "裤子", "衬衫" }, Rows());
+            ui.Run(() => up.PerformClick());
+            Assert.Equal(new[] { "全部类目", "女装/女士精品", "男装", "手机" }, Rows());
             ui.Run(() => category.Close());
         }
 

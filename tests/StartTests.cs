@@ -125,61 +125,144 @@ namespace NorvaLia.WM6.Tests
             return Process.Start(start);
         }
 
-        private int BannersServed()
+        /// <summary>The program itself, on a screen of its own (the display is the screen's), its requests going through the proxy.</summary>
+        private static Process Launch(Proxy proxy, out Process screen, out string display)
         {
-            lock (ui.ServerLog)
-            {
-                return ui.ServerLog.Count(l => l.Contains("banner5.png"));
-            }
-        }
-
-        /// <summary>The program itself, on a screen of its own, where Exit is tapped once it is enabled.</summary>
-        [Fact]
-        public void ExitEndsTheProgramWithCodeZeroWhileTheBannerRotates()
-        {
-            Process screen = Start("Xvfb", "-displayfd 1 -screen 0 320x320x24", null);
-            string display = ":" + screen.StandardOutput.ReadLine();
-            int served = BannersServed();
+            screen = Start("Xvfb", "-displayfd 1 -screen 0 480x480x24", null);
+            display = ":" + screen.StandardOutput.ReadLine();
             var start = new ProcessStartInfo("mono", "\"" + typeof(HomeForm).Assembly.Location + "\"") { UseShellExecute = false, RedirectStandardError = true };
             start.EnvironmentVariables["DISPLAY"] = display;
             start.EnvironmentVariables["LC_ALL"] = "C.UTF-8";
-            start.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + ui.Port;
-            Process program = Process.Start(start);
-            try
+            start.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + proxy.Port;
+            return Process.Start(start);
+        }
+
+        /// <summary>Waits, up to 30 s after the start, while the program runs, until the condition holds.</summary>
+        private static void Await(Process program, Stopwatch clock, Func<bool> condition, string what)
+        {
+            while (!condition())
             {
-                Stopwatch clock = Stopwatch.StartNew();
-                while (BannersServed() == served)
-                {
-                    Assert.True(clock.Elapsed.TotalSeconds < 20 && !program.HasExited, "the banners were not loaded");
-                    Thread.Sleep(100);
-                }
-                string title = ui.Run(() => ui.Home().Text);
-                // Exit is enabled 15 s after the start.
-                Thread.Sleep(Math.Max(0, 16000 - (int)clock.ElapsedMilliseconds));
-                string window = null;
-                while (window == null)
-                {
-                    Assert.True(clock.Elapsed.TotalSeconds < 30, "no home screen");
-                    Process list = Start("xwininfo", "-root -tree", display);
-                    window = list.StandardOutput.ReadToEnd().Split('\n').Where(l => l.Contains("\"" + title + "\"")).Select(l => l.Trim().Split(' ')[0]).FirstOrDefault();
-                    Thread.Sleep(100);
-                }
-                // The menu follows the pointer: it has to be over Exit before the tap.
-                Start("xdotool", "mousemove --window " + window + " 12 9", display).WaitForExit();
-                Thread.Sleep(300);
-                Start("xdotool", "click 1", display).WaitForExit();
-                Assert.True(program.WaitForExit(5000), "the program is still running");
-                Assert.Equal(0, program.ExitCode);
-                // Mono's X11 layer prints this line at random at the start of any form, a bare Form too.
-                Assert.Equal("", program.StandardError.ReadToEnd().Replace("Could not set X locale modifiers\n", ""));
+                Assert.True(clock.Elapsed.TotalSeconds < 30 && !program.HasExited, "no " + what);
+                Thread.Sleep(100);
             }
-            finally
+        }
+
+        /// <summary>The window with the title, or null: the id that the X server lists it under.</summary>
+        private static string Window(string display, string title)
+        {
+            return Start("xwininfo", "-root -tree", display).StandardOutput.ReadToEnd().Split('\n').Where(l => l.Contains("\"" + title + "\"")).Select(l => l.Trim().Split(' ')[0]).FirstOrDefault();
+        }
+
+        /// <summary>The windows that the window manager lists: their ids, each with its title.</summary>
+        private static string[] Windows(string display)
+        {
+            return Start("wmctrl", "-l", display).StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        private static string StandardError(Process program)
+        {
+            // Mono's X11 layer prints this line at random at the start of any form, a bare Form too.
+            return program.StandardError.ReadToEnd().Replace("Could not set X locale modifiers\n", "");
+        }
+
+        /// <summary>
+        /// The program itself, where Exit is tapped once it is enabled: with the banners in and
+        /// rotating, with the first banner picture or the startup check and the banner list still on
+        /// their way, and with an empty banner list.
+        /// </summary>
+        [Theory]
+        [InlineData("banner5.png", "", false)]
+        [InlineData("", "banner1.png", false)]
+        [InlineData("", "syscheck getAdsMainPage", false)]
+        [InlineData("getAdsMainPage", "", true)]
+        public void ExitEndsTheProgramWithCodeZero(string awaited, string held, bool noBanners)
+        {
+            string title = ui.Run(() => ui.Home().Text);
+            Process screen;
+            string display;
+            using (var proxy = new Proxy(ui.Port, held.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)))
             {
-                if (!program.HasExited)
+                if (noBanners)
                 {
-                    program.Kill();
+                    proxy.Answers["getAdsMainPage"] = "{\"api\":\"com.norvalia.client.api.market.getAdsMainPage\",\"v\":\"*\",\"ret\":[\"SUCCESS::调用成功\"],\"data\":{\"items\":{\"kjava_activity_area\":[]}}}";
                 }
-                screen.Kill();
+                Process program = Launch(proxy, out screen, out display);
+                try
+                {
+                    Stopwatch clock = Stopwatch.StartNew();
+                    Await(program, clock, () => awaited == "" || proxy.Count(awaited, true) > 0, awaited);
+                    // Exit is enabled 15 s after the start.
+                    Thread.Sleep(Math.Max(0, 16000 - (int)clock.ElapsedMilliseconds));
+                    Await(program, clock, () => Window(display, title) != null, "home screen");
+                    string window = Window(display, title);
+                    // The menu follows the pointer: it has to be over Exit before the tap.
+                    Start("xdotool", "mousemove --window " + window + " 12 9", display).WaitForExit();
+                    Thread.Sleep(300);
+                    Start("xdotool", "click 1", display).WaitForExit();
+                    Assert.True(program.WaitForExit(5000), "the program is still running");
+                    Assert.Equal(0, program.ExitCode);
+                    Assert.Equal("", StandardError(program));
+                }
+                finally
+                {
+                    if (!program.HasExited)
+                    {
+                        program.Kill();
+                    }
+                    screen.Kill();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The program itself, under a window manager, where a list is closed while its data or its
+        /// pictures are still on their way: the hot items (below the first tab's fold, so the tab is
+        /// scrolled first) and their pictures, the categories, the new activities and their pictures.
+        /// </summary>
+        [Theory]
+        [InlineData("getAdsDetailPage", 172, 256, 6)]
+        [InlineData("item1.png", 172, 256, 6)]
+        [InlineData("router/rest", 62, 247, 0)]
+        [InlineData("%22type%22:%227%22", 172, 221, 0)]
+        [InlineData("banner7.png", 172, 221, 0)]
+        public void AListClosedWhileItLoadsLeavesTheProgramRunning(string held, int x, int y, int scrolls)
+        {
+            Process screen;
+            string display;
+            using (var proxy = new Proxy(ui.Port, held))
+            {
+                Process program = Launch(proxy, out screen, out display);
+                Process manager = Start("openbox", "", display);
+                try
+                {
+                    Stopwatch clock = Stopwatch.StartNew();
+                    Await(program, clock, () => proxy.Count("banner5.png", true) > 0 && Windows(display).Length == 1, "home screen");
+                    string home = Windows(display)[0].Split(' ')[0];
+                    for (int i = 0; i <= scrolls; i++)
+                    {
+                        // The first tab's scroll-down arrow, then the list's button.
+                        Start("xdotool", "mousemove --window " + home + " " + (i < scrolls ? "228 258" : x + " " + y) + " mousedown 1", display).WaitForExit();
+                        Thread.Sleep(100);
+                        Start("xdotool", "mouseup 1", display).WaitForExit();
+                    }
+                    Await(program, clock, () => proxy.Count(held) > 0 && Windows(display).Length == 2, "list");
+                    Start("wmctrl", "-i -c " + Windows(display).First(l => !l.StartsWith(home + " ")).Split(' ')[0], display).WaitForExit();
+                    Await(program, clock, () => Windows(display).Length == 1, "closed list");
+                    proxy.Release();
+                    Await(program, clock, () => proxy.Count(held, true) > 0, held);
+                    Thread.Sleep(1000);
+                    Assert.False(program.HasExited, "the program ended");
+                }
+                finally
+                {
+                    if (!program.HasExited)
+                    {
+                        program.Kill();
+                    }
+                    manager.Kill();
+                    screen.Kill();
+                }
+                Assert.Equal("", StandardError(program));
             }
         }
     }

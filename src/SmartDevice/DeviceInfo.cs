@@ -148,6 +148,14 @@ namespace SmartDevice
             }
            i = NativeTapi.lineGetGeneralInfo(hLine, bytes);  //第一次调用获得实际内存大小
 
+            // A failed first call leaves no needed size to size the second buffer by.
+            if (i != 0)
+            {
+                NativeTapi.lineClose(hLine);
+                NativeTapi.lineShutdown(lineApp);
+                return;
+            }
+
             // dwNeededSize sits at byte 4. It covers the header plus the variable-length strings
             // stored after it.
             int ResSize = BitConverter.ToInt32(bytes, 4);//从返回的内存中获取实际内存大小
