@@ -23,7 +23,7 @@ namespace NorvaLia.WM6
         /// </summary>
         private CategoryUserControl[] categuryUC_root = new CategoryUserControl[MAX];
         private CategoryUserControl[][] CateguryUC_category = new CategoryUserControl[MAX][];
-        private Product.c[][] c_item_cat = new Product.c[MAX][];
+        private Product.ItemCat[][] c_item_cat = new Product.ItemCat[MAX][];
         private int curPage;//当前页面 
         private int index;//点击项
         /// <summary>
@@ -33,20 +33,20 @@ namespace NorvaLia.WM6
         private bool addPage;//true:点二级目录 false:回退
         private string parent_cid;
         private string strJson;
-        private Product.c cur;
+        private Product.ItemCat cur;
         #region En&Decode
         public class Product
         {
-            public a itemcats_get_response;
-            public class a
+            public Response itemcats_get_response;
+            public class Response
             {
-                public b item_cats;
+                public ItemCats item_cats;
             }
-            public class b
+            public class ItemCats
             {
-                public c[] item_cat;
+                public ItemCat[] item_cat;
             }
-            public class c
+            public class ItemCat
             {
                 public long cid;
                 public bool is_parent;
@@ -83,7 +83,7 @@ namespace NorvaLia.WM6
         /// <param name="curcategory">第一个显示内容</param>
         /// <param name="curcategoryTo">第一个显示对应值</param>
         /// <param name="categury">当前页码对应的类目列表</param>
-        public void Refresh(int num, string curcategory, long curcategoryTo, Product.c[] categury)
+        public void Refresh(int num, string curcategory, long curcategoryTo, Product.ItemCat[] categury)
         {
             this.SuspendLayout();
             this.Controls.Clear();
@@ -258,7 +258,7 @@ namespace NorvaLia.WM6
                 return;
             }
             Product ret = JsonConvert.DeserializeObject<Product>(this.strJson);
-            Product.c[] categury = ret.itemcats_get_response.item_cats.item_cat;
+            Product.ItemCat[] categury = ret.itemcats_get_response.item_cats.item_cat;
             int index = 0;
             if (addPage)
             {
@@ -266,11 +266,11 @@ namespace NorvaLia.WM6
                 addPage = false;
             }
             int num = categury.Length;
-            Product.c[] temp = new Product.c[num];
+            Product.ItemCat[] temp = new Product.ItemCat[num];
             int count = 0;
             // Only cids below 10000 are kept as clickable rows, and count is how many there are.
             // For example, cids 50, 9999 and 10000 give a count of 2.
-            foreach (Product.c cat in categury)
+            foreach (Product.ItemCat cat in categury)
             {
                 temp[index] = cat;
                 if (cat.cid.CompareTo(10000) < 0)
@@ -279,7 +279,7 @@ namespace NorvaLia.WM6
                 }
                 index++;
             }//count 为可点击数
-            c_item_cat[curPage] = new Product.c[count];
+            c_item_cat[curPage] = new Product.ItemCat[count];
             int j = 0;
             for (int i = 0; i < num; i++)
             {
