@@ -259,33 +259,29 @@ namespace NorvaLia.WM6
             }
             Product ret = JsonConvert.DeserializeObject<Product>(this.strJson);
             Product.ItemCat[] categury = ret.itemcats_get_response.item_cats.item_cat;
-            int index = 0;
             if (addPage)
             {
                 curPage++;
                 addPage = false;
             }
             int num = categury.Length;
-            Product.ItemCat[] temp = new Product.ItemCat[num];
             int count = 0;
             // Only cids below 10000 are kept as clickable rows, and count is how many there are.
             // For example, cids 50, 9999 and 10000 give a count of 2.
             foreach (Product.ItemCat cat in categury)
             {
-                temp[index] = cat;
                 if (cat.cid.CompareTo(10000) < 0)
                 {
                     count++;
                 }
-                index++;
             }//count 为可点击数
             c_item_cat[curPage] = new Product.ItemCat[count];
             int j = 0;
             for (int i = 0; i < num; i++)
             {
-                if (temp[i].cid.CompareTo(10000) < 0)
+                if (categury[i].cid.CompareTo(10000) < 0)
                 {
-                    c_item_cat[curPage][j++] = temp[i];
+                    c_item_cat[curPage][j++] = categury[i];
                 }
             }
             this.AutoScroll = true;
