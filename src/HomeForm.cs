@@ -495,7 +495,6 @@ namespace NorvaLia.WM6
         /// </summary>
         private void time()
         {
-            int s = 0;
             while (true)
             {
                 if (DateTime.Now.CompareTo(dt0) > 0)
@@ -505,7 +504,6 @@ namespace NorvaLia.WM6
                     return; 
                 }                
                 Thread.Sleep(1000);
-                s++;
             }
         }
 
