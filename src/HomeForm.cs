@@ -88,7 +88,7 @@ namespace NorvaLia.WM6
         public int type = 5;
         public static string sid = "";
         private DateTime dImage;
-        private DateTime dt0;
+        private DateTime exitEnableTime;
         System.Windows.Forms.Timer tt = new System.Windows.Forms.Timer();
         public static string imei;
         public static string imsi;
@@ -164,7 +164,7 @@ namespace NorvaLia.WM6
             this.ResumeLayout(false);
             // The exit menu starts disabled and is enabled once this moment, 15 s after
             // construction, has passed.
-            dt0 = DateTime.Now.AddSeconds(15);          
+            exitEnableTime = DateTime.Now.AddSeconds(15);          
             this.CreateHandle();
             Thread th = new Thread(new ThreadStart(time));
             th.Name = "Get Time";
@@ -491,13 +491,13 @@ namespace NorvaLia.WM6
         }
         #region 逾时退出
         /// <summary>
-        /// Polls once a second until dt0 has passed, then enables Exit on the UI thread and ends.
+        /// Polls once a second until exitEnableTime has passed, then enables Exit on the UI thread and ends.
         /// </summary>
         private void time()
         {
             while (true)
             {
-                if (DateTime.Now.CompareTo(dt0) > 0)
+                if (DateTime.Now.CompareTo(exitEnableTime) > 0)
                 {
                     if (this.IsHandleCreated)
                         this.Invoke(new MethodInvoke(ExitIsEnable));
