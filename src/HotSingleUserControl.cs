@@ -29,11 +29,11 @@ namespace NorvaLia.WM6
                 pictureBox_pic.Image = Properties.Resources.error;
             }
             this.label_name.Text = name;
-            bool b=false;
+            bool hasPrice=false;
             if (price != null && !price.Equals(""))
             {
                 this.label_rPrice.Text = r_price;
-                b = true;
+                hasPrice = true;
             }
             else
             {
@@ -63,7 +63,7 @@ namespace NorvaLia.WM6
                 this.label_modify.ForeColor = Color.Gray;
                 label_modify.Size = new Size(36, 10);
             }
-            if (b)
+            if (hasPrice)
             {
                 this.label_price.Text = price;
             }
