@@ -491,7 +491,8 @@ namespace NorvaLia.WM6
         }
         #region 逾时退出
         /// <summary>
-        /// Polls once a second until exitEnableTime has passed, then enables Exit on the UI thread and ends.
+        /// Polls once a second until exitEnableTime has passed, then enables Exit on the UI thread
+        /// and ends.
         /// </summary>
         private void time()
         {
